@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
@@ -36,6 +37,23 @@ namespace ImageLocker
             catch
             {
 
+            }
+        }
+
+        private void photosbtn_Click(object sender, RoutedEventArgs e)
+        {
+            NavigationService.Navigate(new Uri("/AddImage.xaml?album=" + Uri.EscapeDataString(PageTitle.Text), UriKind.Relative));
+        }
+
+        private void slideshowbtn_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                PhoneApplicationService.Current.State.Add("album", PageTitle.Text);
+                NavigationService.Navigate(new Uri("/SlideShow.xaml", UriKind.Relative));
+            }
+            catch
+            {
             }
         }
 
