@@ -96,7 +96,6 @@ namespace System.Windows.Controls
 
     public class ListBox : FrameworkElement
     {
-        IEnumerable itemsSource;
         public List<object> Items { get; } = new List<object>();
         public DataTemplate ItemTemplate { get; set; }
         public object SelectedItem { get; set; }
@@ -104,10 +103,8 @@ namespace System.Windows.Controls
         /// <summary>Builds ItemTemplate once per item, its bindings read from that item.</summary>
         public IEnumerable ItemsSource
         {
-            get => itemsSource;
             set
             {
-                itemsSource = value;
                 Items.Clear();
                 foreach (var item in value ?? new object[0])
                     Items.Add(Xaml.Build(ItemTemplate.Root, ItemTemplate.Page, null, item));

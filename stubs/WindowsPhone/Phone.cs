@@ -38,7 +38,7 @@ namespace Microsoft.Phone.Controls
             using var view = app.GetManifestResourceStream(parts[0].TrimStart('/'));
             if (view == null)
             {
-                NavigationFailed?.Invoke(this, new NavigationFailedEventArgs { Uri = source });
+                NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
                 return false;
             }
             var page = (PhoneApplicationPage)Activator.CreateInstance(app.GetType((string)XElement.Load(view).Attribute(Xaml.X + "Class")));
@@ -47,7 +47,7 @@ namespace Microsoft.Phone.Controls
             if (Content != null)
                 backStack.Push((PhoneApplicationPage)Content);
             Content = page;
-            Navigated?.Invoke(this, new NavigationEventArgs { Content = page, Uri = source });
+            Navigated?.Invoke(this, new NavigationEventArgs());
             page.OnLoaded();
             return true;
         }
@@ -63,8 +63,6 @@ namespace Microsoft.Phone.Controls
 
     public static class GestureService
     {
-        public static GestureListener GetGestureListener(DependencyObject obj) => ((UIElement)obj).GestureListener;
-
         public static void SetGestureListener(DependencyObject obj, GestureListener value) => ((UIElement)obj).GestureListener = value;
     }
 

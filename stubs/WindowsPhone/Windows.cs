@@ -168,14 +168,10 @@ namespace System.Windows.Navigation
 
     public class NavigationEventArgs : EventArgs
     {
-        public object Content { get; internal set; }
-        public Uri Uri { get; internal set; }
     }
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        public Uri Uri { get; internal set; }
-        public bool Handled { get; set; }
     }
 }
 
