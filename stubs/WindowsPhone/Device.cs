@@ -78,10 +78,11 @@ namespace WindowsPhone
                     UIElement.All(Item(words[1], words[2])).OfType<Image>().First().OnTap();
                     break;
                 case "tap":
-                    if (Page.FindName(words[1]) is Button button)
+                    var element = (UIElement)Page.FindName(words[1]);
+                    if (element is Button button)
                         button.OnClick();
                     else
-                        ((UIElement)Page.FindName(words[1])).OnTap();
+                        element.OnTap();
                     break;
                 case "check":
                     var box = UIElement.All(Item(words[1], words[2])).OfType<CheckBox>().First();

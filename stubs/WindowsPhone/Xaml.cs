@@ -76,14 +76,15 @@ namespace WindowsPhone
                 // Owner.Property: attached where Owner has SetProperty, else the property, or an add to its collection.
                 string property = child.Name.LocalName.Substring(dot + 1);
                 var setter = Find(child.Name.Namespace + child.Name.LocalName.Substring(0, dot), page).GetMethod("Set" + property, BindingFlags.Public | BindingFlags.Static);
+                var own = type.GetProperty(property);
                 foreach (var value in child.Elements().Select(v => Build(v, page, names, data)))
                 {
                     if (setter != null)
                         setter.Invoke(null, new[] { obj, value });
-                    else if (type.GetProperty(property).GetValue(obj) is IList list)
+                    else if (own.GetValue(obj) is IList list)
                         list.Add(value);
                     else
-                        type.GetProperty(property).SetValue(obj, value);
+                        own.SetValue(obj, value);
                 }
             }
         }
