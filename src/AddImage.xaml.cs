@@ -295,7 +295,8 @@ namespace ImageLocker
             }
             catch
             {
-
+                indicator.IsVisible = false;
+                SystemTray.SetOpacity(this, 0);
             }
         }
     }

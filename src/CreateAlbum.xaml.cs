@@ -32,11 +32,9 @@ namespace ImageLocker
                     return;
                 }
                 int index = -1;
-                // The index found in the trimmed text is used on the untrimmed text below, so with
-                // leading spaces the message may quote a different character.
                 if ((index=albumtxt.Text.Trim().IndexOfAny(new char[] { '!', '@', '.', '-', '&', '^', '*', '(', ')', '|', '+', '\\', '|', '[', ']', '/', '?', '#', '$', '~', '`', '+', '=' }))!=-1)
                 {
-                    MessageBox.Show(albumtxt.Text[index]+" is not allowed in album name.");
+                    MessageBox.Show(albumtxt.Text.Trim()[index]+" is not allowed in album name.");
                     return;
                 }
                 IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication();
@@ -46,7 +44,7 @@ namespace ImageLocker
                 {
                     // Case-insensitive check, so "Trip" and "trip" cannot both exist as album
                     // files.
-                    if (!fileName[i].EndsWith(".jpg") && !fileName[i].Equals("lockCode") && fileName[i].ToLower().Equals(albumtxt.Text.Trim().ToLower()))
+                    if (!fileName[i].EndsWith(".jpg") && fileName[i].ToLower().Equals(albumtxt.Text.Trim().ToLower()))
                     {
                         MessageBox.Show(albumtxt.Text+ " is already exists.");
                         return;

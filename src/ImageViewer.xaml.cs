@@ -108,6 +108,7 @@ namespace ImageLocker
         /// </summary>
         private void savebtn_Click(object sender, RoutedEventArgs e)
         {
+            IsolatedStorageFileStream stream = null;
             try
             {
                 IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication();
@@ -117,7 +118,7 @@ namespace ImageLocker
                 bi.SetSource(memstream);
                 // Overwrites any earlier "ttt.jpg"; the album list hides it because of the ".jpg"
                 // suffix.
-                IsolatedStorageFileStream stream = isoStore.CreateFile("ttt.jpg");
+                stream = isoStore.CreateFile("ttt.jpg");
                 WriteableBitmap b = new WriteableBitmap(bi);
                 b.SaveJpeg(stream, b.PixelWidth, b.PixelHeight, 0, 85);
                 stream.Close();
@@ -131,6 +132,9 @@ namespace ImageLocker
             }
             catch 
             {
+                if (stream != null)
+                    stream.Close();
+                MessageBox.Show("Can't Save Image.");
             }
         }
     }

@@ -22,11 +22,14 @@ namespace ImageLocker.Tests
             Store.CreateFile("trip").Close();
 
             string output = Run(Unlock.Concat(new[] { "tap createlink", "type albumtxt   ", "tap createalbumbtn",
-                "type albumtxt a#b", "tap createalbumbtn", "type albumtxt TRIP", "tap createalbumbtn" }).ToArray());
+                "type albumtxt a#b", "tap createalbumbtn", "type albumtxt TRIP", "tap createalbumbtn",
+                "type albumtxt lockCode", "tap createalbumbtn" }).ToArray());
 
             Assert.Contains("message: Album name required.", output);
             Assert.Contains("message: # is not allowed in album name.", output);
             Assert.Contains("message: TRIP is already exists.", output);
+            Assert.Contains("message: lockCode is already exists.", output);
+            Assert.Equal(new[] { "001" }, Lines("lockCode"));
             Assert.Equal(new[] { "lockCode", "trip" }, Store.GetFileNames().OrderBy(f => f));
             Assert.StartsWith("--- CreateAlbum", Last(output));
         }
