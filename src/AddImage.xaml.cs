@@ -23,7 +23,7 @@ namespace ImageLocker
         /// read that replaces it is inside the try.
         /// </summary>
         string albumName = "uiouio2973";
-        List<III> list;
+        List<ImageItem> list;
         /// <summary>
         /// Number of photos in the album file after the last load, plus those added since;
         /// addbtn_Click caps it at 10.
@@ -141,9 +141,9 @@ namespace ImageLocker
                 sw.Close();
                 if (list == null)
                 {
-                    list = new List<III>();
+                    list = new List<ImageItem>();
                 }
-                III model = new III();
+                ImageItem model = new ImageItem();
                 model.ImageSource = lowerImage;
                 model.LockCheckBox = false;
                 count = count + 1;
@@ -209,7 +209,7 @@ namespace ImageLocker
                 StreamReader sr = new StreamReader(isFileStream);
                 string line = "";
                 int len = 0;
-                list = new List<III>();
+                list = new List<ImageItem>();
                 while ((line = sr.ReadLine()) != null)
                 {
                     byte[] str = Convert.FromBase64String(line);
@@ -224,7 +224,7 @@ namespace ImageLocker
                     BitmapImage imagex = new BitmapImage();
                     msaa.Position = 0;
                     imagex.SetSource(msaa);
-                    III model = new III();
+                    ImageItem model = new ImageItem();
                     model.ImageSource = imagex;
                     model.LockCheckBox = false;
                     len = len + 1;
@@ -300,7 +300,7 @@ namespace ImageLocker
             }
         }
     }
-    public class III
+    public class ImageItem
     {
         public BitmapImage ImageSource { get; set; }
         public string ImageName { get; set; }
