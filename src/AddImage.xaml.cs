@@ -123,14 +123,14 @@ namespace ImageLocker
                 MemoryStream fullimage = new MemoryStream(ms.GetBuffer());
                 WriteableBitmap imagefull = new WriteableBitmap(120, 120);
                 imagefull.SetSource(fullimage);
-                MemoryStream imagemstype = new MemoryStream();
+                MemoryStream lowerStream = new MemoryStream();
                 // Scales to a fixed 120x120 without keeping the aspect ratio, so a 1600x1200 photo
                 // shows squashed into a square.
-                imagefull.SaveJpeg(imagemstype, 120, 120, 0, 100);
+                imagefull.SaveJpeg(lowerStream, 120, 120, 0, 100);
                 BitmapImage lowerImage = new BitmapImage();
                 // Rewind after writing, or SetSource would find no bytes to read.
-                imagemstype.Position = 0;
-                lowerImage.SetSource(imagemstype);
+                lowerStream.Position = 0;
+                lowerImage.SetSource(lowerStream);
                 /////these codes are for saving the image in to isolated sotrage
                 imagecfg.Image = Convert.ToBase64String(data);
                 // Append keeps one photo per line in the same order as the list. Delete and the
@@ -217,15 +217,15 @@ namespace ImageLocker
                     BitmapImage image = new BitmapImage();
                     image.SetSource(ms);
                     WriteableBitmap b = new WriteableBitmap(image);
-                    MemoryStream msaa = new MemoryStream();
+                    MemoryStream lowerStream = new MemoryStream();
                     // Thumbnail size matches the one made on add, so reloaded and newly added
                     // photos look the same.
-                    b.SaveJpeg(msaa, 120, 120, 0, 100);
-                    BitmapImage imagex = new BitmapImage();
-                    msaa.Position = 0;
-                    imagex.SetSource(msaa);
+                    b.SaveJpeg(lowerStream, 120, 120, 0, 100);
+                    BitmapImage lowerImage = new BitmapImage();
+                    lowerStream.Position = 0;
+                    lowerImage.SetSource(lowerStream);
                     ImageItem model = new ImageItem();
-                    model.ImageSource = imagex;
+                    model.ImageSource = lowerImage;
                     model.LockCheckBox = false;
                     len = len + 1;
                     model.LockCheckBoxText = len.ToString();

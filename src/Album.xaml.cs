@@ -30,9 +30,9 @@ namespace ImageLocker
             {
                 // Taking "album" from the state dictionary and removing it means a later Add with
                 // the same key will not throw. Without the key the title is left unchanged.
-                string aa = PhoneApplicationService.Current.State["album"].ToString();
+                string albumName = PhoneApplicationService.Current.State["album"].ToString();
                 PhoneApplicationService.Current.State.Remove("album");
-                PageTitle.Text = aa;
+                PageTitle.Text = albumName;
             }
             catch
             {
