@@ -51,7 +51,7 @@ namespace ImageLocker
             {
                 // Throws when the query string has no "album" key; the empty catch then leaves the
                 // tray and title untouched.
-                albumName = NavigationContext.QueryString["album"].ToString();
+                albumName = NavigationContext.QueryString["album"];
                 SystemTray.SetIsVisible(this, true);
                 SystemTray.SetOpacity(this, 0.5);
                 SystemTray.SetBackgroundColor(this, Colors.Purple);

@@ -14,8 +14,7 @@ namespace ImageLocker
        /// </summary>
        public static AlbumDataContext GetAlbumDataContext(String albumName)
         {
-            AlbumDataContext ctx = new AlbumDataContext("DataSource=isostore:/"+albumName+".sdf");
-            return ctx;
+            return new AlbumDataContext("DataSource=isostore:/"+albumName+".sdf");
         }
     }
 }

@@ -38,7 +38,6 @@ namespace ImageLocker
                     return;
                 }
                 IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication();
-                var fileNames=isoStore.GetFileNames();
                 string[] fileName = isoStore.GetFileNames();
                 for (int i = 0; i < fileName.Length; i++)
                 {

@@ -88,7 +88,7 @@ namespace ImageLocker
                         str = sr.ReadLine();
                         break;
                     }
-                    string w = sr.ReadLine();
+                    sr.ReadLine();
                 }
                 sr.Close();
                 byte[] bt = System.Convert.FromBase64String(str);

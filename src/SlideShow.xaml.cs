@@ -94,7 +94,7 @@ namespace ImageLocker
                     cstr = sr.ReadLine();
                     break;
                 }
-                string str=sr.ReadLine();
+                sr.ReadLine();
             }
             sr.Close();
             // Past the last line cstr is null and this throws; Load has no catch of its own.
